@@ -127,11 +127,9 @@ public partial class RMScript : RandomMap {
         TriggerEffect_ModifyProtounit(m_NoAI_EnemyPlayerID, "Eg_Inf_NomadInf_C", ModifyProtoUnitFields.HandAttackHack, 0.1f, "Percentage");
         TriggerCondition_QuestVarCheck("MOD_ENEMIES", ">=", 1);
 
-        // This repeats the Mod_Enemy_Nomad effect under a different trigger name, so both fire
-        // once MOD_ENEMIES reaches 1.
         CreateTrigger("Mod_Enemy_Nomad2", true, true);
         TriggerEffect_ModifyProtounit(m_NoAI_EnemyPlayerID, "Eg_Inf_NomadInf_C", ModifyProtoUnitFields.HandAttackHack, 0.1f, "Percentage");
-        TriggerCondition_QuestVarCheck("MOD_ENEMIES", ">=", 1);
+        TriggerCondition_QuestVarCheck("MOD_ENEMIES2", ">=", 1);
 
         // These triggers are registered with the third flag false, unlike the modifier triggers
         // above, which pass true. Each takes 1350 off the hitpoints of one enemy wall piece type
@@ -381,9 +379,7 @@ public partial class RMScript : RandomMap {
             TriggerCondition_ArmyDistanceToPoint(playerID, armySpawn, sFailedToConstruct, "<", 10f);
         }
         if (MaintainCount > 0) {
-            // The <= comparison lets a spawn fire when the unit count equals MaintainCount, so it
-            // can end one above that count. Core_MakeCampAtLoc uses < instead.
-            TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<=", MaintainCount);
+            TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<", MaintainCount);
         }
         if (!string.IsNullOrEmpty(strReqQuestVar)) {
             // A quest variable stops this camp's spawning once it is nonzero. ATTACK_COMPLETE

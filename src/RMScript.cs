@@ -244,7 +244,7 @@ public partial class RMScript : RandomMap
 					playernArea.Build();
 
 					// So we don't have to call consistently
-					SetQuestTargetPlaceAtCenter("Player" + playerNum, true);
+					SetQuestTargetPlaceAtCenter("Player" + (playerAreaNum - 1), true);
 				}
 			}
 		}
