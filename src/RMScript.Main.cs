@@ -92,11 +92,11 @@ public partial class RMScript : RandomMap {
     private void PostInitSetup(Class cSpawnerClass, ExternalObjectSet objSet) {
         
         // Upgrade Tech for Enemies
-        TechLevelSet mTechLevel = default(TechLevelSet);
+        TechLevelSet techLevel = default(TechLevelSet);
         // Only the wall field is set. Every other field keeps its default from
         // default(TechLevelSet).
-        mTechLevel.WAL_TechLevel = 2; //Upgrade Wall/Gate HP and Enable building of Gate
-        UtilsCH_UpgradeTech(m_NoAI_EnemyPlayerID, mTechLevel);
+        techLevel.WAL_TechLevel = 2; //Upgrade Wall/Gate HP and Enable building of Gate
+        UtilsCH_UpgradeTech(m_NoAI_EnemyPlayerID, techLevel);
 
         // The ally and enemy unit modifiers are gated on quest variables. They do nothing until
         // the story sets MOD_ENEMIES or MOD_ENEMIES2 to at least 1.
@@ -205,8 +205,8 @@ public partial class RMScript : RandomMap {
     /// entirely and leaves m_CustomCampIndex unchanged, so the next camp reuses the same name
     /// suffix.
     /// </summary>
-    private void Custom_MakeEnemyCamp(int playerID, string strFactoryUnit, string strDeployUnit, float strStartTime, float strSpawnInterval, string strAttackTarget,
-    Class objClass, Area spawnArea, string strCampGrouping, float offsetX, float offsetZ, float strEdgeDist, float strClassDist, bool bRotateObj, int playerIDPop, int nPopAmount) {
+    private void Custom_MakeEnemyCamp(int playerID, string strFactoryUnit, string strDeployUnit, float nStartTime, float nSpawnInterval, string strAttackTarget,
+    Class objClass, Area spawnArea, string strCampGrouping, float offsetX, float offsetZ, float nEdgeDist, float nClassDist, bool bRotateObj, int playerIDPop, int nPopAmount) {
 
         if (spawnArea != null) {
             // get a spawner
@@ -215,14 +215,14 @@ public partial class RMScript : RandomMap {
             spawnerObject.AddToClass(objClass);
 
             // Edge distance
-            if (strEdgeDist > 0) {
-                Constraint myMountEdgeDistanceConstraint = new EdgeDistanceConstraint("EG_EDGE_" + m_CustomCampIndex, spawnArea, strEdgeDist);
-                spawnerObject.AddConstraint(myMountEdgeDistanceConstraint);
+            if (nEdgeDist > 0) {
+                Constraint edgeDistanceConstraint = new EdgeDistanceConstraint("EG_EDGE_" + m_CustomCampIndex, spawnArea, nEdgeDist);
+                spawnerObject.AddConstraint(edgeDistanceConstraint);
             }
 
             // Class Distance
-            if (strClassDist > 0) {
-                Constraint classDistConstraint = new ClassDistanceConstraint("EG_CLASS_" + m_CustomCampIndex, objClass, strClassDist);
+            if (nClassDist > 0) {
+                Constraint classDistConstraint = new ClassDistanceConstraint("EG_CLASS_" + m_CustomCampIndex, objClass, nClassDist);
                 spawnerObject.AddConstraint(classDistConstraint);
             }
 
@@ -233,11 +233,11 @@ public partial class RMScript : RandomMap {
             int unitID = spawnerObject.GetUnitPlacedOfPlayer(playerID);
 
             // get spawner position
-            float unitPosX = 0; float unitPosY = 0;
+            float unitPosX = 0; float unitPosZ = 0;
             // The spawner's actual placed position is read back because the spawn point and the
             // "spawner still here" check both use it.
-            GetUnitPosition(unitID, out unitPosX, out unitPosY);
-            string spawnerPos = GetTriggerLocationString(unitPosX, unitPosY);
+            GetUnitPosition(unitID, out unitPosX, out unitPosZ);
+            string spawnerPos = GetTriggerLocationString(unitPosX, unitPosZ);
 
             // place camp supporting structures
             if (!string.IsNullOrEmpty(strCampGrouping)) {
@@ -253,7 +253,7 @@ public partial class RMScript : RandomMap {
                     grp.SetRotationType(GroupingRotationType.RotateAwayFromForward);
                     grp.SetRotateUnitOrientations(true);
                 }
-                grp.PlaceAtLoc(playerID, XMetersToFraction(unitPosX + offsetX), ZMetersToFraction(unitPosY + offsetZ), 1);
+                grp.PlaceAtLoc(playerID, XMetersToFraction(unitPosX + offsetX), ZMetersToFraction(unitPosZ + offsetZ), 1);
             }
 
             // get army ids
@@ -264,7 +264,7 @@ public partial class RMScript : RandomMap {
             AddUnitsToArmy(playerID, spawnUnitsArmyID, spawnerObject.mID);
 
             // write triggers
-            bool playerBound = (strStartTime > 0);
+            bool playerBound = (nStartTime > 0);
             // Move the army
             int triggerIDMove = CreateTrigger("EG_CAMP_MOVE_" + m_CustomCampIndex, false, false, false, 2, false, false);
             SwitchToTrigger(triggerIDMove);
@@ -273,7 +273,7 @@ public partial class RMScript : RandomMap {
             }
 
             int triggerIDSpawn = CreateTrigger("EG_CAMP_SPAWN_" + m_CustomCampIndex, !playerBound, false, true);
-            TriggerCondition_Timer(strSpawnInterval);
+            TriggerCondition_Timer(nSpawnInterval);
             // The spawn condition needs the spawner army within 10 of its own placed spot, so
             // spawning ends once the spawner is gone.
             TriggerCondition_ArmyDistanceToPoint(playerID, spawnUnitsArmyID, spawnerPos, "<", 10);
@@ -289,7 +289,7 @@ public partial class RMScript : RandomMap {
             // Start the spawn loop
             if (playerBound) {
                 RandomMap.CreateTrigger("EG_CAMP_START_" + m_CustomCampIndex);
-                TriggerCondition_Timer(strStartTime);
+                TriggerCondition_Timer(nStartTime);
                 TriggerEffect_FireEvent(triggerIDSpawn);
             }
 
@@ -313,7 +313,7 @@ public partial class RMScript : RandomMap {
         float locZ = 0f;
         string nextPrefix = "UtilsCA_CAMPA_";
         string sReserve = "true";
-        string sFailedToConstruct = null;
+        string sSpawnLoc = null;
         int tSpawn = -1;
         int tMove = -1;
         int armySpawn = -1;
@@ -345,9 +345,8 @@ public partial class RMScript : RandomMap {
 
             GetUnitPosition(factoryObj.GetUnitPlacedOfPlayer(playerID), out locX, out locZ);
 
-            // Despite its name, this holds the spawner's location string. It is used both as the
-            // deploy point and for the distance check.
-            sFailedToConstruct = GetTriggerLocationString(locX, locZ);
+            // The spawner's location: the deploy point and the point of the distance check.
+            sSpawnLoc = GetTriggerLocationString(locX, locZ);
 
             // create the army
             armySpawn = CreateArmy(playerID, nextPrefix + m_CurrentCampIndex + "_ARMY_SPAWN");
@@ -376,7 +375,7 @@ public partial class RMScript : RandomMap {
         tSpawn = CreateTrigger(nextPrefix + m_CurrentCampIndex + "_TRIGGER_SPAWN", true, false, true);
         TriggerCondition_Timer(nSpawnInterval);
         if (armySpawn > -1) {
-            TriggerCondition_ArmyDistanceToPoint(playerID, armySpawn, sFailedToConstruct, "<", 10f);
+            TriggerCondition_ArmyDistanceToPoint(playerID, armySpawn, sSpawnLoc, "<", 10f);
         }
         if (MaintainCount > 0) {
             TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<", MaintainCount);
@@ -388,7 +387,7 @@ public partial class RMScript : RandomMap {
         }
         TriggerCondition_PlayerPopulation(playerID, "<", m_MaxPopAllowed);
         TriggerCondition_QuestVarCheck("ATTACK_COMPLETE", "==", 0);
-        TriggerEffect_ArmyDeploy(playerID, armyDeploy, strDeployUnit, sFailedToConstruct, 1, sReserve);
+        TriggerEffect_ArmyDeploy(playerID, armyDeploy, strDeployUnit, sSpawnLoc, 1, sReserve);
         if (tMove > -1) {
             TriggerEffect_FireEvent(tMove);
         }
@@ -425,7 +424,7 @@ public partial class RMScript : RandomMap {
 
         int armySpawn = -1;
 
-        string sFailedToConstruct = null;
+        string sSpawnLoc = null;
 
         int armyDeploy = nPredefinedArmyID;
         if (armyDeploy == -1) {
@@ -452,17 +451,17 @@ public partial class RMScript : RandomMap {
             GetUnitPosition(factoryObj.GetUnitPlacedOfPlayer(playerID), out unitPosX, out unitPosZ);
 
             // set loc string for movements
-            sFailedToConstruct = GetTriggerLocationString(unitPosX, unitPosZ);
+            sSpawnLoc = GetTriggerLocationString(unitPosX, unitPosZ);
 
             // create the army
             armySpawn = CreateArmy(playerID, nextPrefix + m_CurrentCampIndex + "_ARMY_SPAWN");
             AddUnitsToArmy(playerID, armySpawn, factoryObj.mID);
         } else {
-            // convert fragmized position
+            // convert fractional position
             unitPosX = XFractionToMeters(locX);
             unitPosZ = ZFractionToMeters(locZ);
 
-            sFailedToConstruct = GetTriggerLocationString(unitPosX, unitPosZ);
+            sSpawnLoc = GetTriggerLocationString(unitPosX, unitPosZ);
         }
 
         if (!string.IsNullOrEmpty(strCampGrouping)) {
@@ -492,7 +491,7 @@ public partial class RMScript : RandomMap {
         // Without a factory, armySpawn stays -1. The camp then keeps spawning, subject only to its
         // other conditions.
         if (armySpawn > -1) {
-            TriggerCondition_ArmyDistanceToPoint(playerID, armySpawn, sFailedToConstruct, "<", 10f);
+            TriggerCondition_ArmyDistanceToPoint(playerID, armySpawn, sSpawnLoc, "<", 10f);
         }
         if (MaintainCount > 0) {
             TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<", MaintainCount);
@@ -502,7 +501,7 @@ public partial class RMScript : RandomMap {
         }
         TriggerCondition_PlayerPopulation(playerID, "<", m_MaxPopAllowed);
         TriggerCondition_QuestVarCheck("ATTACK_COMPLETE", "==", 0);
-        TriggerEffect_ArmyDeploy(playerID, armyDeploy, strDeployUnit, sFailedToConstruct, 1, sReserve);
+        TriggerEffect_ArmyDeploy(playerID, armyDeploy, strDeployUnit, sSpawnLoc, 1, sReserve);
         if (tMove > -1) {
             TriggerEffect_FireEvent(tMove);
         }
