@@ -148,12 +148,11 @@ public partial class RMScript : RandomMap {
 
         // Disabling enemy units
         CreateTrigger("Forbid_enemy_units", true, true);
-        // The literal 5 here is the value of m_AI_EnemyPlayerID, not m_NoAI_EnemyPlayerID (2).
-        TriggerEffect_ForbidAndDisableUnit(5, "Eg_Civ_Caravan");
-        TriggerEffect_ForbidAndDisableUnit(5, "Eg_Arc_ElephantArcher");
-        TriggerEffect_ForbidAndDisableUnit(5, "Eg_Cav_WarElephant");
-        TriggerEffect_ForbidAndDisableUnit(5, "Eg_Sie_Trebuchet");
-        TriggerEffect_ForbidAndDisableUnit(5, "Eg_Sie_Catapult");
+        TriggerEffect_ForbidAndDisableUnit(m_AI_EnemyPlayerID, "Eg_Civ_Caravan");
+        TriggerEffect_ForbidAndDisableUnit(m_AI_EnemyPlayerID, "Eg_Arc_ElephantArcher");
+        TriggerEffect_ForbidAndDisableUnit(m_AI_EnemyPlayerID, "Eg_Cav_WarElephant");
+        TriggerEffect_ForbidAndDisableUnit(m_AI_EnemyPlayerID, "Eg_Sie_Trebuchet");
+        TriggerEffect_ForbidAndDisableUnit(m_AI_EnemyPlayerID, "Eg_Sie_Catapult");
 
         Class customCampClass = new Class("CustomCampClass");
 
