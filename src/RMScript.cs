@@ -83,9 +83,6 @@ public partial class RMScript : RandomMap
 
 			if (team < 0)
 				continue; // team is required
-            
-			// The team value is passed on unchanged as the placing player number.
-			int teamPlayerNumber = team; // explicit team
 
 			string data = ExternObjGetData(index);
 			if (data == "")
@@ -127,7 +124,7 @@ public partial class RMScript : RandomMap
 					}
 					// Class, constraints and placement apply only when AddItem succeeds. Otherwise
 					// the definition stays registered but nothing is placed.
-					if ((objectDef.AddItem(data, 1, clusterDistance)))
+					if (objectDef.AddItem(data, 1, clusterDistance))
 					{
 						if (questTargetClass != null)
 						{
@@ -143,11 +140,11 @@ public partial class RMScript : RandomMap
                         
 						if ( forceToCenter )
 						{
-							objectDef.PlaceAtAreaLoc( teamPlayerNumber, area, count);
+							objectDef.PlaceAtAreaLoc( team, area, count);
 						}
 						else
 						{
-							objectDef.PlaceInArea( teamPlayerNumber, area, count );
+							objectDef.PlaceInArea( team, area, count );
 						}
 					}
 				}
@@ -189,11 +186,11 @@ public partial class RMScript : RandomMap
 					}
 					if (forceToCenter)
 					{
-                        grouping.PlaceAtAreaLoc( teamPlayerNumber, area, size );
+                        grouping.PlaceAtAreaLoc( team, area, size );
 					}
 					else
 					{
-                        grouping.PlaceInArea( teamPlayerNumber, area, size );
+                        grouping.PlaceInArea( team, area, size );
 					}
 				}
 			}
