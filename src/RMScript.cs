@@ -207,7 +207,7 @@ public partial class RMScript : RandomMap
 	void CreatePlayerAreas(Class playerAreaClass, int tiles, bool debug, bool ignoreAI)
 	{
 		int playerAreaNum = 1;
-		float area = AreaTilesToFraction(tiles);
+		float areaFraction = AreaTilesToFraction(tiles);
 
 		// Starts at player 1, so player 0 never gets an area.
 		for (int playerNum = 1; playerNum < cNumberPlayers; ++playerNum )
@@ -219,26 +219,26 @@ public partial class RMScript : RandomMap
 				{
 					// Area names count only players that get an area, so a skipped player leaves
 					// no gap in the numbering.
-					Area playernArea = new Area("Player" + playerAreaNum);
+					Area playerArea = new Area("Player" + playerAreaNum);
 					playerAreaNum++;
-					playernArea.SetAsPlayersArea(playerNum);
+					playerArea.SetAsPlayersArea(playerNum);
 					// Minimum and maximum size are the same fraction, so every player area gets
 					// the requested tile count.
-					playernArea.SetSize(area, area);
-					playernArea.AddToClass(playerAreaClass);
-					playernArea.SetCoherence(1.0f);                 
+					playerArea.SetSize(areaFraction, areaFraction);
+					playerArea.AddToClass(playerAreaClass);
+					playerArea.SetCoherence(1.0f);                 
 					if (debug)
 					{
-						playernArea.SetTerrainType("greek\\citytile01_df");
+						playerArea.SetTerrainType("greek\\citytile01_df");
 					}
 					// A single blob with full coherence keeps each area one compact piece.
-					playernArea.SetMinBlobs(1);
-					playernArea.SetMaxBlobs(1);
-					playernArea.SetToPlayerLoc(playerNum);
-					playernArea.SetWarnFailure(false);
+					playerArea.SetMinBlobs(1);
+					playerArea.SetMaxBlobs(1);
+					playerArea.SetToPlayerLoc(playerNum);
+					playerArea.SetWarnFailure(false);
 
-					playernArea.SetQuest(true);
-					playernArea.Build();
+					playerArea.SetQuest(true);
+					playerArea.Build();
 
 					// So we don't have to call consistently
 					SetQuestTargetPlaceAtCenter("Player" + (playerAreaNum - 1), true);
